@@ -1,0 +1,10 @@
+namespace JalsaVel.Translation.Model
+{
+    /// <summary>
+    /// Texts for the licence view.
+    /// </summary>
+    public class LicenceView
+    {
+        public string LicenseHeader { get; set; }
+    }
+}
