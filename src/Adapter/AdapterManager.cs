@@ -422,8 +422,7 @@ namespace JalsaVel.Adapter {
 
             // Entries match by substring against the card name with spaces removed and lowercased,
             // so any entry matching is enough; short entries such as "410" or "x1" also match
-            // longer names that contain them. Entries with capitals, such as "A100", never match
-            // because only the card name is lowercased.
+            // longer names that contain them.
             return cudaAdapters.Any(c =>
                 gpu.Name.Replace(" ", "").ToLower().Contains(c.Name) && c.Version >= minimalVersion);
         }
@@ -446,7 +445,7 @@ namespace JalsaVel.Adapter {
             cudaAdapters.Add(new NvidiaCuda("c2075", 2));
             cudaAdapters.Add(new NvidiaCuda("c2050", 2));
             cudaAdapters.Add(new NvidiaCuda("c2070", 2));
-            cudaAdapters.Add(new NvidiaCuda("A100", 7.5));
+            cudaAdapters.Add(new NvidiaCuda("a100", 7.5));
             cudaAdapters.Add(new NvidiaCuda("t4", 7.5));
             cudaAdapters.Add(new NvidiaCuda("v100", 7));
             cudaAdapters.Add(new NvidiaCuda("p100", 6));

@@ -3,7 +3,6 @@ using JalsaVel.Api.Model;
 using JalsaVel.Api.Model.Me;
 using JalsaVel.Auth;
 using JalsaVel.Configuration;
-using JalsaVel.Configuration.Update;
 using JalsaVel.Event;
 using JalsaVel.Mining;
 using JalsaVel.Multithreading;

@@ -436,7 +436,7 @@ namespace JalsaVel.Views
 
         internal JalsaVel.UI.Control.Image image => this.FindControl<JalsaVel.UI.Control.Image>("image");
 
-        internal Grid errorMessage => this.FindControl<Grid>("errorMessage");
+        internal Avalonia.Controls.Grid errorMessage => this.FindControl<Avalonia.Controls.Grid>("errorMessage");
 
         internal JalsaVel.UI.Control.TextBlock extractingError => this.FindControl<JalsaVel.UI.Control.TextBlock>("extractingError");
 

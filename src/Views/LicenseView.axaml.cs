@@ -32,7 +32,7 @@ namespace JalsaVel.Views
             RefreshTranslation();
 
             // Fill languages
-            language.Items = new ObservableCollection<string>(TranslationManager.GetAvailableTranslations());
+            language.ItemsSource = new ObservableCollection<string>(TranslationManager.GetAvailableTranslations());
             language.SelectedItem = TranslationManager.GetLanguageTranslation(ConfigManager.Config.Lang);
         }
 
@@ -78,7 +78,7 @@ namespace JalsaVel.Views
         {
             language.PlaceholderText = TranslationManager.T.Common.Language;
             accept.Content = TranslationManager.T.Common.Accept;
-            license.Text = Resources.ResourceManager.GetTerms(ConfigManager.Config.Lang);
+            license.Text = ResourceManager.GetTerms(ConfigManager.Config.Lang);
             licenseHeader.Text = TranslationManager.T.View.Licence.LicenseHeader;
         }
 

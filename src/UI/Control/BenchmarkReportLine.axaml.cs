@@ -2,7 +2,6 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Markup.Xaml;
 using JalsaVel.Translation;
-using JalsaVel.Translation.XAML;
 using static JalsaVel.Translation.TranslationManager;
 
 namespace JalsaVel.UI.Control

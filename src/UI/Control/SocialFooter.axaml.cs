@@ -82,12 +82,12 @@ namespace JalsaVel.UI.Control
         /// </summary>
         public void setEventIcon(Icon icon)
         {
-            icon.PointerEnter += (s, e) =>
+            icon.PointerEntered += (s, e) =>
             {
                 icon.Color = ResourceManager.AppColor.Text;
             };
 
-            icon.PointerLeave += (s, e) =>
+            icon.PointerExited += (s, e) =>
             {
                 icon.Color = ResourceManager.AppColor.TextDark;
             };
@@ -100,13 +100,13 @@ namespace JalsaVel.UI.Control
         public void setEventGrid()
         {
 
-            discord.PointerEnter += (s, e) =>
+            discord.PointerEntered += (s, e) =>
             {
                 discordIcon.Color = ResourceManager.AppColor.Text;
                 discordBorder.Color = ResourceManager.AppColor.Text;
             };
 
-            discord.PointerLeave += (s, e) =>
+            discord.PointerExited += (s, e) =>
             {
                 discordIcon.Color = ResourceManager.AppColor.TextDark;
                 discordBorder.Color = ResourceManager.AppColor.TextDark;

@@ -92,8 +92,8 @@ namespace JalsaVel.UI.Control
         /// </summary>
         private void prepareColors()
         {
-            this.ok.Stroke = Resources.ResourceManager.GetColorBrush(Resources.ResourceManager.AppColor.Green);
-            this.nok.Stroke = Resources.ResourceManager.GetColorBrush(Resources.ResourceManager.AppColor.Red);
+            this.ok.Stroke = JalsaVel.Resources.ResourceManager.GetColorBrush(JalsaVel.Resources.ResourceManager.AppColor.Green);
+            this.nok.Stroke = JalsaVel.Resources.ResourceManager.GetColorBrush(JalsaVel.Resources.ResourceManager.AppColor.Red);
         }
     }
 }

@@ -24,9 +24,6 @@ namespace JalsaVel.UI.Icon
 #pragma warning disable IL2026
 			AvaloniaXamlLoader.Load(this);
 #pragma warning restore IL2026
-#if DEBUG
-			this.AttachDevTools();
-#endif
 		}
 		#endregion
 		#endregion

@@ -1,0 +1,7 @@
+namespace JalsaVel.Configuration
+{
+    public enum BenchmarkType
+    {
+        AUTO
+    }
+}
