@@ -109,6 +109,11 @@ namespace JalsaVel.Tests
             var dots = news.newsNavigator.Children.Cast<Avalonia.Controls.Shapes.Ellipse>().ToList();
             Assert.Equal(3, dots.Count);
             Assert.Equal("New & @@@pools###https://x.example/n@@@", news.newsMessage.Text);
+            Assert.Equal("New & pools", string.Concat(news.newsMessage.Inlines.OfType<Avalonia.Controls.Documents.Run>().Select(r => r.Text)));
+            press(news.newsMessage);
+            for (int i = 0; i < 50 && !TestEnv.OpenedUrls().Contains("https://x.example/n"); i++)
+                Thread.Sleep(100);
+            Assert.Contains("https://x.example/n", TestEnv.OpenedUrls());
 
             press(dots[1]);
             Assert.Equal("Second", news.newsMessage.Text);

@@ -1,5 +1,8 @@
 using System;
+using Avalonia;
+using Avalonia.Controls.Documents;
 using Avalonia.Input;
+using JalsaVel.Process;
 using JalsaVel.Resources;
 
 namespace JalsaVel.UI.Control
@@ -12,6 +15,7 @@ namespace JalsaVel.UI.Control
         private ResourceManager.AppColor textColor;
         private ResourceManager.Font font;
         private Action clickAction;
+        private string link;
 
         protected override Type StyleKeyOverride => typeof(Avalonia.Controls.TextBlock);
 
@@ -47,7 +51,49 @@ namespace JalsaVel.UI.Control
         protected override void OnPointerPressed(PointerPressedEventArgs e)
         {
             base.OnPointerPressed(e);
+            if (link != null)
+            {
+                ProcessHandler.OpenUrl(link);
+            }
             clickAction?.Invoke();
+        }
+
+        protected override void OnPropertyChanged(AvaloniaPropertyChangedEventArgs change)
+        {
+            base.OnPropertyChanged(change);
+            if (change.Property == TextProperty)
+            {
+                showLinks(Text);
+            }
+        }
+
+        /// <summary>
+        /// A link comes as @@@text###address@@@ (News): its text is shown underlined and a press opens the address.
+        /// </summary>
+        private void showLinks(string text)
+        {
+            link = null;
+            if (text == null || !text.Contains("@@@"))
+            {
+                Inlines?.Clear();
+                return;
+            }
+            var inlines = new InlineCollection();
+            var parts = text.Split("@@@");
+            for (int i = 0; i < parts.Length; i++)
+            {
+                var linkParts = parts[i].Split("###", 2);
+                if (i % 2 == 1 && linkParts.Length == 2)
+                {
+                    link ??= linkParts[1];
+                    inlines.Add(new Run(linkParts[0]) { TextDecorations = Avalonia.Media.TextDecorations.Underline });
+                }
+                else
+                {
+                    inlines.Add(new Run(parts[i]));
+                }
+            }
+            Inlines = inlines;
         }
     }
 }
