@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Interactivity;
 using Avalonia.Headless;
 using JalsaVel.Configuration;
 using JalsaVel.Log;
 using JalsaVel.Session;
 using JalsaVel.Translation;
+using JalsaVel.Views;
 using Xunit;
 
 [assembly: AvaloniaTestApplication(typeof(JalsaVel.Tests.TestEnv))]
@@ -45,6 +48,16 @@ namespace JalsaVel.Tests
             LogManager.Init();
             ConfigManager.Init();
             TranslationManager.Init();
+        }
+
+        /// <summary>
+        /// The terms are accepted as a user does, through the licence view's button (UI thread).
+        /// </summary>
+        public static void AcceptLicence()
+        {
+            Init();
+            if (!ConfigManager.Config.License)
+                new LicenseView().accept.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
         }
 
         public static List<string> OpenedUrls() => File.Exists(openedUrlsFile) ? File.ReadAllLines(openedUrlsFile).ToList() : new List<string>();

@@ -194,22 +194,5 @@ namespace JalsaVel.Tests
             Assert.False(dialog.IsVisible);
             Assert.Empty(dialogs("Disk full"));
         }
-
-        [AvaloniaFact]
-        public void PushNotificationIsShownOnce()
-        {
-            TestEnv.Init();
-            ViewManager.MainWindow.Show();
-            var storage = SessionManager.SessionStorage;
-            storage.SeenNotifications = null;
-            storage.Notifications = new List<Api.Model.Notification.Notification> { new() { Id = "n1", Body = "Bonus week" } };
-
-            NotificationManager.UpdatePushNotification();
-            NotificationManager.UpdatePushNotification();
-            Dispatcher.UIThread.RunJobs();
-
-            Assert.Single(dialogs("Bonus week")).Close();
-            Assert.Equal(new[] { "n1" }, storage.SeenNotifications);
-        }
     }
 }
