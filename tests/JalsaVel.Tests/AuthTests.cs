@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Threading;
@@ -26,6 +27,8 @@ namespace JalsaVel.Tests
         private readonly ApiServerFixture api;
 
         public AuthTests(ApiServerFixture api) => this.api = api;
+
+        private static readonly HashSet<string> sessions = new HashSet<string>();
 
         private static object shown => ViewManager.MainWindow.view.Content;
 
@@ -57,10 +60,12 @@ namespace JalsaVel.Tests
         /// </summary>
         private static string openSession(Button button)
         {
-            int opened = TestEnv.OpenedUrls().Count;
+            // The browser is started without waiting, so an earlier session's page may be written late.
             button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-            waitFor(() => TestEnv.OpenedUrls().Count > opened);
-            return TestEnv.OpenedUrls()[opened];
+            waitFor(() => TestEnv.OpenedUrls().Any(u => u.Contains("/auth/") && !sessions.Contains(u)));
+            var url = TestEnv.OpenedUrls().First(u => u.Contains("/auth/") && !sessions.Contains(u));
+            sessions.Add(url);
+            return url;
         }
 
         private static void post(string url, string field = "", string value = "")
