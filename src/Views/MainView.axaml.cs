@@ -35,6 +35,9 @@ namespace JalsaVel.Views
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);
+            // The news rotates only while it is in the tree (News stops it when it leaves), so a
+            // view replaced before its first layout never starts it.
+            news.AttachedToVisualTree += (s, e) => news.Start();
         }
 
         private void MainView_AttachedToVisualTree(object sender, VisualTreeAttachmentEventArgs e)
@@ -125,7 +128,6 @@ namespace JalsaVel.Views
             }
 
             news.RefreshNews();
-            news.Start();
         }
 
         private void refreshMeInfo()

@@ -12,6 +12,7 @@ using JalsaVel.Event;
 using JalsaVel.Session;
 using JalsaVel.UI.Control;
 using JalsaVel.Util;
+using JalsaVel.Views;
 using Xunit;
 using static JalsaVel.Translation.TranslationManager;
 using Mode = JalsaVel.UI.Control.ComboBoxButton.Mode;
@@ -96,6 +97,9 @@ namespace JalsaVel.Tests
         public void News_DotsPerItem_StripsMarkup_AndWrapsAround()
         {
             TestEnv.Init();
+            // A MainView left shown by another test would rotate its news over these items.
+            ViewManager.MainWindow.view.Content = null;
+            Dispatcher.UIThread.RunJobs();
             SessionManager.SessionStorage.News = new List<Api.Model.BannersNews.News>
             {
                 new() { Body = "<p>New &amp; <a target=\"_blank\" href=\"https://x.example/n\">pools</a></p>" },

@@ -184,8 +184,11 @@ namespace JalsaVel.Tests
         [AvaloniaFact]
         public void FirstBannerWithClickAddressShownAndOpened()
         {
-            var main = show<MainView>(ViewManager.Views.Main);
+            // A shown MainView's news rotation could tick between the poll and the redraw of its
+            // dots, so the poll runs while another view is shown.
+            show<PlayAndEarnView>(ViewManager.Views.PlayAndEarn);
             check("checkNewsAndBanners");
+            var main = show<MainView>(ViewManager.Views.Main);
 
             Assert.Equal("https://mining-app.example/promo", Assert.Single(storage.Banners).ClickUrl);
             Assert.Equal(api.Url("/files/banner.png"), main.banner.ImageUrl);

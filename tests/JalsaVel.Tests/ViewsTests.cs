@@ -114,6 +114,13 @@ namespace JalsaVel.Tests
             var config = saved();
             Assert.Equal(("alice", "rig1", true, true), (config.Username, config.Machine, config.AutoStartMining, config.FirstRunWizardDone));
             Assert.IsType(MinerManager.AreAllMinersFilesAvailable(false) ? typeof(MainView) : typeof(DownloadingView), shown);
+
+            // A downloading view goes on after it is replaced, so it is left only at its end.
+            for (int i = 0; i < 300 && shown is DownloadingView downloading && !downloading.tryAgain.IsVisible; i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                Dispatcher.UIThread.RunJobs();
+            }
         }
 
         [AvaloniaFact]
