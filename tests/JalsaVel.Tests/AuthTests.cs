@@ -34,15 +34,7 @@ namespace JalsaVel.Tests
 
         private static object meInfoTask => typeof(TriggerManager).GetField("checkingMeInfoTask", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
-        private static void waitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-                Dispatcher.UIThread.RunJobs();
-            }
-            Assert.True(condition());
-        }
+        private static void waitFor(Func<bool> condition) => Assert.True(TestEnv.WaitFor(condition));
 
         /// <summary>
         /// Shows the sign-in view with the wizard done or not and mining off.

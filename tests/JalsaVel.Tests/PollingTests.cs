@@ -64,15 +64,7 @@ namespace JalsaVel.Tests
             return Assert.IsType<T>(window.view.Content);
         }
 
-        private static void waitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 200 && !condition(); i++)
-            {
-                Thread.Sleep(50);
-                Dispatcher.UIThread.RunJobs();
-            }
-            Assert.True(condition());
-        }
+        private static void waitFor(Func<bool> condition) => Assert.True(TestEnv.WaitFor(condition));
 
         private static void minedCurrency()
         {

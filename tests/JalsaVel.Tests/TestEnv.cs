@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.Headless;
+using Avalonia.Threading;
 using JalsaVel.Configuration;
 using JalsaVel.Log;
 using JalsaVel.Session;
@@ -58,6 +60,22 @@ namespace JalsaVel.Tests
             Init();
             if (!ConfigManager.Config.License)
                 new LicenseView().accept.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+        }
+
+        /// <summary>
+        /// Runs the UI jobs until the condition holds or the seconds pass, and says whether it holds.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            // The condition is asked once a turn: a dialog check closes what it finds.
+            var end = DateTime.Now.AddSeconds(seconds);
+            bool result;
+            while (!(result = condition()) && DateTime.Now < end)
+            {
+                Thread.Sleep(20);
+                Dispatcher.UIThread.RunJobs();
+            }
+            return result;
         }
 
         public static List<string> OpenedUrls() => File.Exists(openedUrlsFile) ? File.ReadAllLines(openedUrlsFile).ToList() : new List<string>();

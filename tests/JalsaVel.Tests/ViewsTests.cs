@@ -116,11 +116,7 @@ namespace JalsaVel.Tests
             Assert.IsType(MinerManager.AreAllMinersFilesAvailable(false) ? typeof(MainView) : typeof(DownloadingView), shown);
 
             // A downloading view goes on after it is replaced, so it is left only at its end.
-            for (int i = 0; i < 300 && shown is DownloadingView downloading && !downloading.tryAgain.IsVisible; i++)
-            {
-                System.Threading.Thread.Sleep(50);
-                Dispatcher.UIThread.RunJobs();
-            }
+            TestEnv.WaitFor(() => !(shown is DownloadingView downloading) || downloading.tryAgain.IsVisible, 15);
         }
 
         [AvaloniaFact]
