@@ -137,8 +137,13 @@ namespace JalsaVel.Tests
             var footer = new SocialFooter();
             Assert.Equal("...", footer.discordOnlineCounter.Text);
 
+            // A count stored and raised after the footer is made but before it is shown shows once it is shown.
+            SessionManager.SessionStorage.DiscordOnline = 777;
+            EventHelper.RaiseOnDiscordRefreshed();
             var window = new Window { Content = footer };
             window.Show();
+            Dispatcher.UIThread.RunJobs();
+            Assert.Equal("777", footer.discordOnlineCounter.Text);
             SessionManager.SessionStorage.DiscordOnline = 1234;
             EventHelper.RaiseOnDiscordRefreshed();
             Dispatcher.UIThread.RunJobs();

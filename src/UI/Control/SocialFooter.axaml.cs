@@ -26,6 +26,7 @@ namespace JalsaVel.UI.Control
             // Subscribing on attach and unsubscribing on detach keeps exactly one handler per
             // attachment, so the static event does not keep a detached footer alive.
             EventHelper.OnDiscordRefreshed += onDiscordRefreshed;
+            refreshDiscord();
         }
 
         private void SocialFooter_DetachedFromVisualTree(object sender, VisualTreeAttachmentEventArgs e)
