@@ -73,7 +73,7 @@ namespace JalsaVel.Session
                 sessionStorage.Token = Auth.AuthManager.GetToken();
                 // The cached profile is loaded only when a token exists, so a logged-out start
                 // shows no stale user.
-                if (sessionStorage.Token != null)
+                if (sessionStorage.IsUser)
                 {
                     var cachedMeInfo = GetCachedMeInfo();
                     if (cachedMeInfo != null)
@@ -155,8 +155,9 @@ namespace JalsaVel.Session
             {
                 return false;
             }
-            // The host must end with one of the two listed domains.
-            if (!sessionStorage.Arguments.ApiUrl.EndsWith("mining-app.example") && !sessionStorage.Arguments.ApiUrl.EndsWith("mining-app-dev.example"))
+            // The host must be one of the two listed domains or a subdomain of one.
+            string host = "." + (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) ? uri.Host : "");
+            if (!host.EndsWith(".mining-app.example") && !host.EndsWith(".mining-app-dev.example"))
             {
                 return false;
             }

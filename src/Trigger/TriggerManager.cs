@@ -82,7 +82,8 @@ namespace JalsaVel.Trigger
 
         private static void startCheckingNewsAndBanners()
         {
-            checkingNewsAndBannersTask = new SimpleTask("CHECKING_NEWS_AND_BANNERS_TASK", () => checkNewsAndBanners(), Timings.GETTING_NEWS_AND_BANNERS_DELAY, null, () => {
+            // The worker and mining-bonuses callbacks both start it; the second Start reuses the task.
+            checkingNewsAndBannersTask ??= new SimpleTask("CHECKING_NEWS_AND_BANNERS_TASK", () => checkNewsAndBanners(), Timings.GETTING_NEWS_AND_BANNERS_DELAY, null, () => {
             });
             checkingNewsAndBannersTask.Start();
         }
@@ -126,7 +127,8 @@ namespace JalsaVel.Trigger
 
         private static void startCheckingCampaigns()
         {
-            checkingCampaignTask = new SimpleTask("CHECKING_CAMPAIGNS", () => checkCampaigns(), Timings.GETTING_CAMPAIGNS);
+            // The worker and mining-bonuses callbacks both start it; the second Start reuses the task.
+            checkingCampaignTask ??= new SimpleTask("CHECKING_CAMPAIGNS", () => checkCampaigns(), Timings.GETTING_CAMPAIGNS);
             checkingCampaignTask.Start();
         }
 

@@ -190,6 +190,28 @@ namespace JalsaVel.Tests
             main.banner.RaiseEvent(new PointerPressedEventArgs(main.banner, new Pointer(Pointer.GetNextFreeId(), PointerType.Mouse, true),
                 main.banner, default, 0, new PointerPointProperties(RawInputModifiers.None, PointerUpdateKind.LeftButtonPressed), KeyModifiers.None));
             waitFor(() => TestEnv.OpenedUrls().Contains("https://mining-app.example/promo"));
+
+            // An older address that loads slower than the newer one must not replace its image.
+            var (files, shown) = (api.Server.Routes["GET /files/*"], main.banner.Source);
+            api.Server.Routes["GET /files/*"] = r =>
+            {
+                if (r.Http.Url.AbsolutePath != "/files/late.png")
+                    return files(r);
+                Thread.Sleep(300);
+                return new ApiServer.Reply { Body = File.ReadAllBytes(Path.Combine(api.Server.FilesFolder, "banner.png")), ContentType = "image/png" };
+            };
+            try
+            {
+                main.banner.ImageUrl = api.Url("/files/late.png");
+                main.banner.ImageUrl = api.Url("/files/banner.png");
+                waitFor(() => main.banner.Source != shown);
+                var newer = main.banner.Source;
+                Assert.False(TestEnv.WaitFor(() => main.banner.Source != newer, 2));
+            }
+            finally
+            {
+                api.Server.Routes["GET /files/*"] = files;
+            }
         }
 
         [AvaloniaFact]
@@ -240,6 +262,12 @@ namespace JalsaVel.Tests
                 view.refresh.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
                 waitFor(() => view.campaignsList.Children.Count == 4);
                 Assert.False(view.appTooOld.IsVisible);
+
+                // A second start, as the mining-bonuses callback makes, leaves one task that Stop stops.
+                var first = task("checkingCampaignTask");
+                member("startCheckingCampaigns").Invoke(null, null);
+                task("checkingCampaignTask").Stop();
+                Assert.False(first.IsRunning);
             }
             finally
             {

@@ -22,6 +22,12 @@ namespace JalsaVel.Tests
                 Assert.Equal("http://localhost", arguments.ApiUrl);
                 Assert.Equal("5123", arguments.Port);
                 Assert.Equal("-dd", arguments.Debug);
+
+                // Init checks the address it has just stored in Arguments.
+                var endpoint = typeof(SessionManager).GetMethod("IsCorrectEndpoint", BindingFlags.NonPublic | BindingFlags.Static);
+                bool accepted(string url) => (bool)endpoint.Invoke(null, new object[] { arguments.ApiUrl = url });
+                Assert.True(accepted("https://api.mining-app.example"));
+                Assert.False(accepted("https://evilmining-app.example"));
             }
             finally
             {

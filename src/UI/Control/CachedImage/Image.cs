@@ -62,10 +62,14 @@ namespace JalsaVel.UI.Control.CachedImage
             {
                 if (!isGreyScale)
                 {
-                    // Source belongs to the UI, so it is assigned on the main thread.
+                    // Source belongs to the UI, so it is assigned on the main thread, and only while
+                    // this URL is still the current one, so a slower older load can't overwrite it.
                     MainThreadTask.Run(() =>
                     {
-                        base.Source = bmp;
+                        if (url == this.url)
+                        {
+                            base.Source = bmp;
+                        }
                     });
                 }
             }
@@ -79,6 +83,7 @@ namespace JalsaVel.UI.Control.CachedImage
                 MemoryStream? data = await FileCache.HitAsync(url);
                 if (data == null)
                 {
+                    IsLoading = false;
                     return null;
                 }
                 // The Bitmap constructor throws on bytes it cannot decode, and the catch below
