@@ -327,7 +327,6 @@ namespace JalsaVel.Adapter {
             // The registry memory values replace the WMI figures for AMD cards whose PNP id
             // contains the registry id.
             if (allAdapters.Any(a => a.AdapterType == AdapterType.Amd)) {
-                regeditAdapters = new List<RegeditAdapter>();
                 regeditAdapters = RegeditEditor.GetInstalledGraphicAdapters();
                 correctAmdRamValues();
             }
@@ -394,9 +393,9 @@ namespace JalsaVel.Adapter {
         /// </summary>
         private static string getProperty(ManagementObject mo, string property) {
             try {
-                var var = mo.GetPropertyValue(property);
-                if (var != null) {
-                    return var.ToString();
+                var value = mo.GetPropertyValue(property);
+                if (value != null) {
+                    return value.ToString();
                 }
             } catch {
             }

@@ -49,9 +49,7 @@ namespace JalsaVel.UI.Control.CachedImage
                 return;
             }
 
-            Bitmap? a = await LoadImageAsync(url);
-
-            Bitmap? bmp = a;
+            Bitmap? bmp = await LoadImageAsync(url);
             if (bmp == null)
             {
                 // A null bitmap means no data came back or it could not be decoded, so the cache
