@@ -31,7 +31,7 @@ using static JalsaVel.Translation.TranslationManager;
 namespace JalsaVel.Tests
 {
     /// <summary>
-    /// Issue 4's polls against the API stand-in: each calls TriggerManager's check (or starts its
+    /// The polls against the API stand-in: each calls TriggerManager's check (or starts its
     /// task), then runs the UI jobs and reads the views.
     /// </summary>
     public class PollingTests : IClassFixture<ApiServerFixture>
