@@ -54,8 +54,9 @@ namespace JalsaVel.Tests
         {
             // The browser is started without waiting, so an earlier session's page may be written late.
             button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-            waitFor(() => TestEnv.OpenedUrls().Any(u => u.Contains("/auth/") && !sessions.Contains(u)));
-            var url = TestEnv.OpenedUrls().First(u => u.Contains("/auth/") && !sessions.Contains(u));
+            bool isNew(string u) => u.Contains("/auth/") && !sessions.Contains(u);
+            waitFor(() => TestEnv.OpenedUrls().Any(isNew));
+            var url = TestEnv.OpenedUrls().First(isNew);
             sessions.Add(url);
             return url;
         }
